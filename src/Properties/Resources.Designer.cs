@@ -1,0 +1,35 @@
+namespace MiniMetronom.Properties {
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class Resources {
+        private static global::System.Resources.ResourceManager resourceMan;
+
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    resourceMan = new global::System.Resources.ResourceManager("MiniMetronom.Properties.Resources", typeof(Resources).Assembly);
+                }
+                return resourceMan;
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap exit {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("exit")));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap play_35 {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("play_35")));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap stop_35 {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("stop_35")));
+            }
+        }
+    }
+}
