@@ -28,9 +28,9 @@ namespace MiniMetronom.Tests
 			return (T)typeof(Metronom).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 		}
 
-		private static void Raise(object target, Type type, string method, EventArgs e)
+		private static void Raise(object target, string method, EventArgs e)
 		{
-			type.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, new object[] { e });
+			target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, new object[] { e });
 		}
 
 		[Fact]
@@ -90,9 +90,9 @@ namespace MiniMetronom.Tests
 		{
 			int left = form.Left, top = form.Top;
 
-			Raise(form, typeof(Control), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
-			Raise(form, typeof(Control), "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 30, 25, 0));
-			Raise(form, typeof(Control), "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 30, 25, 0));
+			Raise(form, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+			Raise(form, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 30, 25, 0));
+			Raise(form, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 30, 25, 0));
 
 			Assert.Equal(left + 20, form.Left);
 			Assert.Equal(top + 15, form.Top);
@@ -107,7 +107,7 @@ namespace MiniMetronom.Tests
 			Settings.Default.X = 40;
 			Settings.Default.Y = 30;
 
-			Raise(Field<PictureBox>("pictureBoxExit"), typeof(Control), "OnClick", EventArgs.Empty);
+			Raise(Field<PictureBox>("pictureBoxExit"), "OnClick", EventArgs.Empty);
 			Assert.True(form.IsDisposed);
 
 			Settings.Default.Reload();
@@ -148,7 +148,7 @@ namespace MiniMetronom.Tests
 			for (int i = 0; i < count; i++)
 			{
 				beats += Field<int>("tockCount") == 0 ? "T" : "t";
-				Raise(Field<Timer>("timer"), typeof(Timer), "OnTick", EventArgs.Empty);
+				Raise(Field<Timer>("timer"), "OnTick", EventArgs.Empty);
 			}
 			return beats;
 		}
