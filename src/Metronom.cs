@@ -18,7 +18,7 @@ namespace MiniMetronom
 		private	System.Windows.Forms.Button				button34;
 		private	System.Windows.Forms.Button				button44;
 		private	System.Windows.Forms.Label				labelSpeedName;
-		private	System.Windows.Forms.Label				label2;
+		private	System.Windows.Forms.Label				labelWeb;
 
 		private	int						oldX;
 		private	int						oldY;
@@ -48,7 +48,7 @@ namespace MiniMetronom
 			this.pictureBoxExit = new System.Windows.Forms.PictureBox();
 			this.buttonPlay = new System.Windows.Forms.Button();
 			this.buttonStop = new System.Windows.Forms.Button();
-			this.label2 = new System.Windows.Forms.Label();
+			this.labelWeb = new System.Windows.Forms.Label();
 			((System.ComponentModel.ISupportInitialize)(this.trackBarBPM)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.pictureBoxExit)).BeginInit();
 			this.SuspendLayout();
@@ -155,17 +155,17 @@ namespace MiniMetronom
 			this.buttonStop.UseVisualStyleBackColor = false;
 			this.buttonStop.Click += new System.EventHandler(this.buttonStop_Click);
 			//
-			// label2
+			// labelWeb
 			//
-			this.label2.AutoSize = true;
-			this.label2.Cursor = System.Windows.Forms.Cursors.Help;
-			this.label2.ForeColor = System.Drawing.Color.Silver;
-			this.label2.Location = new System.Drawing.Point(237, 217);
-			this.label2.Name = "label2";
-			this.label2.Size = new System.Drawing.Size(97, 13);
-			this.label2.TabIndex = 10;
-			this.label2.Text = "www.freeware-author.example";
-			this.label2.Click += new System.EventHandler(this.label2_Click);
+			this.labelWeb.AutoSize = true;
+			this.labelWeb.Cursor = System.Windows.Forms.Cursors.Help;
+			this.labelWeb.ForeColor = System.Drawing.Color.Silver;
+			this.labelWeb.Location = new System.Drawing.Point(237, 217);
+			this.labelWeb.Name = "labelWeb";
+			this.labelWeb.Size = new System.Drawing.Size(97, 13);
+			this.labelWeb.TabIndex = 10;
+			this.labelWeb.Text = "www.freeware-author.example";
+			this.labelWeb.Click += new System.EventHandler(this.labelWeb_Click);
 			//
 			// Metronom
 			//
@@ -173,7 +173,7 @@ namespace MiniMetronom
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.BackColor = System.Drawing.Color.Black;
 			this.ClientSize = new System.Drawing.Size(450, 237);
-			this.Controls.Add(this.label2);
+			this.Controls.Add(this.labelWeb);
 			this.Controls.Add(this.labelSpeedName);
 			this.Controls.Add(this.button44);
 			this.Controls.Add(this.button34);
@@ -445,7 +445,7 @@ namespace MiniMetronom
 			Cursor.Current = System.Windows.Forms.Cursors.Hand;
 		}
 
-		void label2_Click(object sender, System.EventArgs e)
+		void labelWeb_Click(object sender, System.EventArgs e)
 		{
 			MessageBox.Show("FREEWARE!\n\n(c) 2010 Jane Doe\n\nwww.freeware-author.example",
 				"Mini Metronom", MessageBoxButtons.OK ,MessageBoxIcon.Asterisk);
