@@ -318,7 +318,7 @@ namespace MiniMetronom
 		void trackBarBPM_ValueChanged(object sender, System.EventArgs e)
 		{
 			labelBPM.Text			= trackBarBPM.Value.ToString();
-			int val					= int.Parse(labelBPM.Text);
+			int val					= trackBarBPM.Value;
 			// 59000 / val gives the tick period in ms, slightly shorter than the exact 60000 /
 			// val; at 120 BPM that is 491, matching the initial interval. val is never zero
 			// because the slider minimum is 20.
