@@ -219,7 +219,7 @@ namespace MiniMetronom
 			}
 		}
 
-		private Metronom.TempoDef[] Tempi = new Metronom.TempoDef[10];
+		private TempoDef[] Tempi = new TempoDef[10];
 
 		private	System.Media.SoundPlayer	tickPlayer = new System.Media.SoundPlayer();
 		private SoundPlayer tockPlayer = new SoundPlayer();
