@@ -276,9 +276,9 @@ namespace MiniMetronom
 
 			// Searches the ten ranges in order and returns the first match; a tempo outside 0..999
 			// or in no range yields "Unknown".
-			for (int i=0; i<10; ++i)
+			for (int i=0; i<Tempi.Length; ++i)
 			{
-				if (tempo >= Tempi[i].Min & tempo <= Tempi[i].Max)
+				if (tempo >= Tempi[i].Min && tempo <= Tempi[i].Max)
 				{
 					st = Tempi[i].Name;
 					break;
